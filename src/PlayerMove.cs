@@ -1,0 +1,33 @@
+using UnityEngine;
+using System.Collections;
+
+public class PlayerMove : MonoBehaviour {
+
+    public Transform targetposition;
+
+    public Vector3[] pointsarray;
+
+    public NewCurver newcurver;
+
+    public float time = 2f , speed = 100f;
+
+    void Start()
+    {
+
+        // Needs newcurver.Setpoints to have run first, or patharray is empty and the final index
+        // is out of range.
+        pointsarray = newcurver.patharray;
+        StartCoroutine(MoveCoroutine());
+    }
+
+
+    IEnumerator MoveCoroutine()
+    {
+        for(int i = 0;i < (pointsarray.Length - 1);i ++)
+        {
+            // Time mode, so speed is seconds per segment, not a speed.
+            yield return MoveObject.use.Translation(transform , pointsarray[i],pointsarray[i + 1],speed , MoveObject.MoveType.Time);
+        }
+        transform.position = pointsarray[pointsarray.Length -1];
+    }
+}
