@@ -13,9 +13,7 @@ public class PlayerMove : MonoBehaviour {
 
     void Start()
     {
-
-        // Needs newcurver.Setpoints to have run first, or patharray is empty and the final index
-        // is out of range.
+        newcurver.Setpoints();
         pointsarray = newcurver.patharray;
         StartCoroutine(MoveCoroutine());
     }
