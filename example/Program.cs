@@ -43,11 +43,10 @@ public static class Program
         {
             case "click":
                 object[] args = words.Skip(2).Select(w => (object)int.Parse(w)).ToArray();
-                MonoBehaviour script = Player.Scripts().FirstOrDefault(m => m.gameObject.activeInHierarchy
-                    && m.GetType().GetMethod(words[1], args.Select(a => typeof(int)).ToArray()) != null);
+                Type[] types = args.Select(a => typeof(int)).ToArray();
+                MonoBehaviour script = Player.Scripts().FirstOrDefault(m => m.gameObject.activeInHierarchy && m.GetType().GetMethod(words[1], types) != null);
                 if (script == null) throw new ArgumentException("no button calls " + words[1]);
-                script.GetType().GetMethod(words[1], args.Select(a => typeof(int)).ToArray())
-                    .Invoke(script, BindingFlags.DoNotWrapExceptions, null, args, null);
+                script.GetType().GetMethod(words[1], types).Invoke(script, BindingFlags.DoNotWrapExceptions, null, args, null);
                 Player.Frame();
                 break;
             case "key":
