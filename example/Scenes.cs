@@ -101,7 +101,6 @@ public static class Scenes
         }
         PlayerMove player = Make("Player", null, true, typeof(PlayerMove)).GetComponent<PlayerMove>();
         player.newcurver = curver;
-        player.speed = 0.05f;
     }
 
     /// <summary>

@@ -23,8 +23,7 @@ public class PlayerMove : MonoBehaviour {
     {
         for(int i = 0;i < (pointsarray.Length - 1);i ++)
         {
-            // Time mode, so speed is seconds per segment, not a speed.
-            yield return MoveObject.use.Translation(transform , pointsarray[i],pointsarray[i + 1],speed , MoveObject.MoveType.Time);
+            yield return MoveObject.use.Translation(transform , pointsarray[i],pointsarray[i + 1],speed , MoveObject.MoveType.Speed);
         }
         transform.position = pointsarray[pointsarray.Length -1];
     }

@@ -18,8 +18,8 @@ public class RandomBackground : MonoBehaviour {
 
   void Update()
 	{
-		// Holding R reloads the scene every frame.
-		if (Input.GetKey(KeyCode.R))
+		// Pressing R reloads the scene once.
+		if (Input.GetKeyDown(KeyCode.R))
 			restart ();	  
 	}
 

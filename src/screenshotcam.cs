@@ -68,12 +68,10 @@ public class screenshotcam : MonoBehaviour {
         else
         {
             transform.position += transform.forward * normalMoveSpeed * Input.GetAxisRaw("Vertical") * 0.1f;
-            // Plain strafing moves at twice the 0.1 rate used by the other modes.
-            transform.position += transform.right * normalMoveSpeed * Input.GetAxisRaw("Horizontal") * 0.2f;
+            transform.position += transform.right * normalMoveSpeed * Input.GetAxisRaw("Horizontal") * 0.1f;
         }
 
-        // Moving up uses 0.2 and moving down uses 0.1, so going up is twice as fast.
-        if (Input.GetKey(KeyCode.Q)) { transform.position += transform.up * climbSpeed * 0.2f; }
+        if (Input.GetKey(KeyCode.Q)) { transform.position += transform.up * climbSpeed * 0.1f; }
         if (Input.GetKey(KeyCode.E)) { transform.position -= transform.up * climbSpeed * 0.1f; }
     }
 }

@@ -250,7 +250,7 @@ public class LevelTests
     }
 
     [Fact]
-    public void HoldingRReloadsTheScene()
+    public void PressingRReloadsTheScene()
     {
         UIscript ui = Level(1);
         Game.Key(KeyCode.R);
@@ -291,8 +291,8 @@ public class LevelTests
         Assert.Equal(4.25f, shots.position.z, 4);
         Player.SetAxis("Vertical", 0);
         Game.Key(KeyCode.Q);
-        Assert.Equal(0.8f, shots.position.y, 4);
-        Game.Key(KeyCode.E);
         Assert.Equal(0.4f, shots.position.y, 4);
+        Game.Key(KeyCode.E);
+        Assert.Equal(0, shots.position.y, 4);
     }
 }

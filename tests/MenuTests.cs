@@ -119,9 +119,10 @@ public class MenuTests
         Transform player = Game.Find<PlayerMove>().transform;
         Assert.Equal(40, curver.patharray.Length);
         Assert.Equal(curver.pathpoints[3].position, curver.patharray[39]);
-        Player.Run(1);
+        // At the default speed of 100 units a second the whole path takes well under a second.
+        Player.Run(0.4f);
         Assert.NotEqual(curver.patharray[39], player.position);
-        Player.Run(2);
+        Player.Run(0.6f);
         Assert.Equal(curver.patharray[39], player.position);
     }
 }
