@@ -119,7 +119,7 @@ public class MenuTests
         Transform player = Game.Find<PlayerMove>().transform;
         Assert.Equal(40, curver.patharray.Length);
         Assert.Equal(curver.pathpoints[3].position, curver.patharray[39]);
-        // At the default speed of 100 units a second the whole path takes well under a second.
+        // At the default speed of 100 units a second each short segment takes one frame: 39 frames.
         Player.Run(0.4f);
         Assert.NotEqual(curver.patharray[39], player.position);
         Player.Run(0.6f);
