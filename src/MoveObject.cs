@@ -44,7 +44,7 @@ public class MoveObject : MonoBehaviour
         // Time mode finishes in value seconds; Speed mode moves value units per second, e.g.
         // distance 10 and value 5 gives a rate of 0.5, so about 2 seconds. Zero value or zero
         // distance gives an infinite rate, so the move ends in one frame.
-        float rate = ((int)moveType == (int)MoveType.Time) ? 1.0f / value : 1.0f / Vector3.Distance(startPos, endPos) * value;
+        float rate = (moveType == MoveType.Time) ? 1.0f / value : 1.0f / Vector3.Distance(startPos, endPos) * value;
         float t = 0.0f;
 
         while (t < 1.0f)

@@ -45,7 +45,7 @@ public class MoveablePiece : MonoBehaviour
         Vector3 startpos = transform.position;
         Vector3 endpos = piece.GridRef.GetWorldPosition(newx, newy);
         float t = 0;
-        while (t <= 1 * time)
+        while (t <= time)
         {
             piece.transform.position = Vector3.Lerp(startpos, endpos, t / time);
             yield return 0;

@@ -43,7 +43,7 @@ public class NewBirdCreator : MonoBehaviour {
 
             Debug.Log("I : " + i);
 
-            GameObject temp = (GameObject)Instantiate(newbird, tempt , Quaternion.identity);
+            GameObject temp = Instantiate(newbird, tempt , Quaternion.identity);
             temp.GetComponent<NewBirdController>().starttime = delay;
             delay += 0.3f;
             

@@ -417,7 +417,7 @@ public class UIscript : MonoBehaviour
         // Adds up the saved stars for all 300 levels; the total is not used yet.
         for (int i = 1; i <= 300; i++)
         {
-            a = a+(int)PlayerPrefs.GetInt("Level"+i+"Star");
+            a = a+PlayerPrefs.GetInt("Level"+i+"Star");
         }
 
         // Only the highest band the score reaches gives its one reward: above 30000 an add-move,
