@@ -9,7 +9,7 @@ public class NewBirdCreator : MonoBehaviour {
     public GameObject Bird_To_Create;
     private static NewBirdCreator instance;
 
-    static Vector3 tempt;
+    static Vector3 spawnPosition;
 
 	// Use this for initialization
 	void Start ()
@@ -27,7 +27,7 @@ public class NewBirdCreator : MonoBehaviour {
    public static void CreateBirds(int num , Transform t)
    {
        // Stored statically, so overlapping calls share the latest spawn point.
-       tempt = t.position;
+       spawnPosition = t.position;
         instance.StartCoroutine(CreateNewBirds(num));
    }
 
@@ -43,8 +43,8 @@ public class NewBirdCreator : MonoBehaviour {
 
             Debug.Log("I : " + i);
 
-            GameObject temp = Instantiate(newbird, tempt , Quaternion.identity);
-            temp.GetComponent<NewBirdController>().starttime = delay;
+            GameObject bird = Instantiate(newbird, spawnPosition , Quaternion.identity);
+            bird.GetComponent<NewBirdController>().starttime = delay;
             delay += 0.3f;
             
         }

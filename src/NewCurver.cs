@@ -9,15 +9,15 @@ public class NewCurver : MonoBehaviour {
 
     public void Setpoints()
     {
-        Vector3[] temparray = new Vector3[pathpoints.Length];
+        Vector3[] positions = new Vector3[pathpoints.Length];
 
         for (int i = 0; i < pathpoints.Length; i++)
         {
-            temparray[i] = pathpoints[i].position;
+            positions[i] = pathpoints[i].position;
         }
 
         // Smoothness 10 on 4 points gives 39 segments, which is 40 curve points.
-        patharray = MakeSmoothCurve(temparray , 10f);
+        patharray = MakeSmoothCurve(positions , 10f);
     }
 
 

@@ -390,14 +390,14 @@ public class UIscript : MonoBehaviour
     {
         CompletePanel.transform.GetChild(5).transform.gameObject.SetActive(true);
         int star =1;
-        float scr = lvl.Levels[lvl.LevelSelected - 1].Target_SCORE;
-        if(score >= scr + (scr/2.5))
+        float target = lvl.Levels[lvl.LevelSelected - 1].Target_SCORE;
+        if(score >= target + (target/2.5))
         {
             star = 3;
             CompletePanel.transform.GetChild(6).transform.gameObject.SetActive(true);
             CompletePanel.transform.GetChild(7).transform.gameObject.SetActive(true);
         }
-        else if (score >= scr + (scr/5.0f))
+        else if (score >= target + (target/5.0f))
         {
             star = 2;
             CompletePanel.transform.GetChild(6).transform.gameObject.SetActive(true);
@@ -413,11 +413,11 @@ public class UIscript : MonoBehaviour
 
     void Reward(int score)
     {
-        int a = 0;
+        int totalStars = 0;
         // Adds up the saved stars for all 300 levels; the total is not used yet.
         for (int i = 1; i <= 300; i++)
         {
-            a = a+PlayerPrefs.GetInt("Level"+i+"Star");
+            totalStars = totalStars+PlayerPrefs.GetInt("Level"+i+"Star");
         }
 
         // Only the highest band the score reaches gives its one reward: above 30000 an add-move,
@@ -445,18 +445,18 @@ public class UIscript : MonoBehaviour
     /// </summary>
     void ShowGamePlayStars(int score)
     {
-        float scr = lvl.Levels[lvl.LevelSelected - 1].Target_SCORE;
-        if (score >= scr && !star1)
+        float target = lvl.Levels[lvl.LevelSelected - 1].Target_SCORE;
+        if (score >= target && !star1)
         {
             Star1.SetActive(true);
             star1 = true;
         }
-        else if (score >= scr + (scr / 5.0f) && !star2)
+        else if (score >= target + (target / 5.0f) && !star2)
         {
             Star2.SetActive(true);
             star2 = true;
         }
-        else if (score >= scr + (scr / 2.5) && !star3)
+        else if (score >= target + (target / 2.5) && !star3)
         {
             Star3.SetActive(true);
             star3 = true;
