@@ -66,7 +66,7 @@ public class MoveObject : MonoBehaviour
         while (t < 1.0f)
         {
             t += Time.deltaTime * rate;
-            // Slerp is unclamped here, so the final frame may overshoot the end rotation slightly.
+            // Slerp clamps t, so the last frame lands exactly on the end rotation.
             thisTransform.rotation = Quaternion.Slerp(startRotation, endRotation, t);
             yield return null;
         }

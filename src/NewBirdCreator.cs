@@ -21,7 +21,7 @@ public class NewBirdCreator : MonoBehaviour {
 	}
 
    /// <summary>
-   /// Requires a NewBirdController instance to have run Start, since instance and newbird are set
+   /// Requires NewBirdCreator to have run Start, since instance and newbird are set
    /// there.
    /// </summary>
    public static void CreateBirds(int num , Transform t)
